@@ -29,7 +29,9 @@ namespace UnityEngine
             public int dueFrame;
         }
 
-        internal static IEnumerable<GameObject> Objects => objects.Where(g => !g.destroyed && !g.isPrefab);
+        internal static IEnumerable<GameObject> Objects => objects.Where(g => !g.destroyed && !g.prefab);
+        /// <summary>Host call: the scene's objects, active or not (prefabs left out).</summary>
+        public static GameObject[] SceneObjects => Objects.ToArray();
         internal static IEnumerable<GameObject> Live => Objects.Where(g => g.activeInHierarchy).ToList();
 
         internal static void Register(GameObject g) => objects.Add(g);
@@ -38,7 +40,6 @@ namespace UnityEngine
         public static GameObject Prefab(GameObject g)
         {
             g.isPrefab = true;
-            foreach (Transform child in g.transform) Prefab(child.gameObject);
             return g;
         }
 

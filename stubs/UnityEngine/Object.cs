@@ -52,6 +52,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool isPrefab;
+        internal bool prefab => isPrefab || (transform.parent != null && transform.parent.gameObject.prefab);
         bool active = true;
         public string tag = "Untagged";
         public int layer;

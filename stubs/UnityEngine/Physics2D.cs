@@ -193,8 +193,8 @@ namespace UnityEngine
                 bool trigger = a.isTrigger || b.isTrigger;
                 if (trigger)
                 {
-                    string msg = touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                    Tell(a, msg, b); Tell(b, msg, a);
+                    if (!touching.Contains((a, b))) { Tell(a, "OnTriggerEnter2D", b); Tell(b, "OnTriggerEnter2D", a); }
+                    Tell(a, "OnTriggerStay2D", b); Tell(b, "OnTriggerStay2D", a);
                 }
                 else if (!touching.Contains((a, b)))
                 {
