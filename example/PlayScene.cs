@@ -39,6 +39,7 @@ public class PlayScene
     public static PlayScene Build()
     {
         var s = new PlayScene();
+        Physics2D.IgnoreLayerCollision(Make.Bullet, Make.Bullet);
         s.Prefabs();
         var ground = Make.Object("Ground", new Vector3(0, -3), null, Make.Ground, "Ground");
         ground.Box(200, 1);

@@ -126,6 +126,14 @@ namespace UnityEngine
     public static class Physics2D
     {
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+        /// <summary>The project's layer collision matrix: contacts between these layers are skipped.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
+            else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+        }
 
         static List<Collider2D> Colliders(int mask) => Engine.Live
             .Where(g => (mask & (1 << g.layer)) != 0)
@@ -151,7 +159,7 @@ namespace UnityEngine
             return best;
         }
 
-        internal static void Reset() => touching.Clear();
+        internal static void Reset() { touching.Clear(); ignored.Clear(); }
 
         internal static void Step(float dt)
         {
@@ -185,7 +193,7 @@ namespace UnityEngine
                 {
                     Collider2D a = all[i], b = all[j];
                     var ra = a.attachedRigidbody; var rb = b.attachedRigidbody;
-                    if ((ra == null && rb == null) || ReferenceEquals(ra, rb) || !Touch(a, b)) continue;
+                    if ((ra == null && rb == null) || ReferenceEquals(ra, rb) || ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || !Touch(a, b)) continue;
                     now.Add((a, b));
                 }
             foreach (var (a, b) in now)

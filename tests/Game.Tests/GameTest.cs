@@ -37,6 +37,20 @@ public abstract class GameTest
         Engine.Step();
     }
 
+    /// <summary>A scene with the enemy switched off, holding the given floor item in the right hand.</summary>
+    protected static GameObject Holding(PlayScene s, GameObject itemPrefab, float ammo)
+    {
+        s.Enemy.SetActive(false);
+        UnityEngine.Object.Destroy(s.FloorPistol);
+        var item = UnityEngine.Object.Instantiate(itemPrefab, s.HandR.transform.position + new Vector3(1, 0), Quaternion.identity);
+        if (item.GetComponent<Pistol_Item>() is Pistol_Item p) p.BulletNUM = ammo;
+        if (item.GetComponent<SubmachineGun_Item>() is SubmachineGun_Item m) m.BulletNUM = ammo;
+        Engine.Step();
+        PressKey(KeyCode.E);
+        Engine.Run(3);
+        return s.HandR.transform.GetChild(1).gameObject;
+    }
+
     /// <summary>Live scene objects whose name starts with the given text.</summary>
     protected static GameObject[] Named(string name) =>
         Engine.SceneObjects.Where(g => g.name.StartsWith(name)).ToArray();
