@@ -105,8 +105,6 @@ public class PlayScene
 
         PlayerAnim = Player.Add<Animator>();
         var audio = Player.Add<AudioSource>();
-        PlayerHP = Player.Add<HPmanager>(h => { h.HP = 10; h.audiosource = audio; h.postanim = PostAnim; });
-        Player.Add<ShakeMessanger>();
         Movement = Player.Add<movement>(m =>
         {
             m.leftLeg = Legs[0]; m.rightLeg = Legs[1]; m.Arm1 = HandL.gameObject; m.Arm2 = HandR.gameObject;
@@ -115,6 +113,9 @@ public class PlayScene
             m.playerpos = Legs[0].transform; m.playerpos2 = Legs[1].transform; m.Walljumper = Torso.transform;
             m.jump = new AudioClip(); m.walk = new AudioClip();
         });
+        // Added after movement so that its DIE (and the "Died" state) comes after movement's Update.
+        PlayerHP = Player.Add<HPmanager>(h => { h.HP = 10; h.audiosource = audio; h.postanim = PostAnim; });
+        Player.Add<ShakeMessanger>();
         PlayerHP.movementscript = Movement;
         foreach (var part in new[] { Torso, Legs[0], Legs[1], Head })
             part.Add<DamageCheck>(d => { d.hpmanager = PlayerHP; d.head = Head; d.Head = part == Head; d.particle9 = HitParticle; });

@@ -87,6 +87,7 @@ public class Enemymovement : MonoBehaviour
     public GameObject reroadbar;
     float maxBullet;
     public GameObject LockDoor;
+    bool isdead;
     // Update is called once per frame
     void Update()
     {
@@ -241,6 +242,10 @@ public class Enemymovement : MonoBehaviour
     /// </summary>
     public void RiseOff()
     {
+        // HPmanager sends RiseOff every frame while HP <= 0, so the gun drops and the lock is
+        // taken only once.
+        if (isdead) return;
+        isdead = true;
         Head.SendMessage("Diee");
         anim.Play("Dead_Enemy");
         if (HasGunNum != 0)

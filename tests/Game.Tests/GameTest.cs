@@ -14,9 +14,10 @@ public abstract class GameTest
     }
 
     /// <summary>The PlayScene as the game loads it, after its first frame (Awake and Start).</summary>
-    protected static PlayScene Scene()
+    protected static PlayScene Scene(System.Action<PlayScene> setup = null)
     {
         var s = PlayScene.Build();
+        setup?.Invoke(s);
         Engine.Step();
         return s;
     }
