@@ -189,3 +189,128 @@ public class EnemyTests : GameTest
         Assert.Empty(Named("EnemyBullet(Clone)"));
     }
 }
+
+public class HazardTests : GameTest
+{
+    static GameObject Mover(string name, Vector3 at, string tag = "Untagged")
+    {
+        var g = Make.Object(name, at, null, 0, tag);
+        g.Body();
+        g.Circle(0.2f);
+        return g;
+    }
+
+    [Fact]
+    public void J16_LavaSplashesAfterItsGraceButNotForCircle()
+    {
+        var particle = Make.Particle("splash");
+        var lava = Make.Object("lava", Vector3.zero);
+        lava.Box(4, 1).isTrigger = true;
+        lava.Add<Lava>(l => l.particle = particle);
+        Mover("early", Vector3.zero);
+        Engine.Run(10);
+        Assert.Empty(Named("splash"));
+        Mover("circle", Vector3.zero);
+        Engine.Step();
+        Assert.Empty(Named("splash"));
+        Mover("rock", new Vector3(1, 0));
+        Engine.Step();
+        Assert.Single(Named("splash(Clone)"));
+    }
+
+    [Fact]
+    public void J16_BlocksBreakFromListedTagsAndSplit()
+    {
+        var particle = Make.Particle("dust");
+        var cube = Make.Prefab("Cube");
+        var strong = Make.Object("strong", Vector3.zero);
+        strong.Box(1, 1);
+        var paint = strong.Add<SpriteRenderer>();
+        strong.Add<BreakObject>(b => { b.HP = 2; b.particle = particle; b.Cube = cube; b.damagecolor = new Color(1, 0, 0); });
+        var weak = Make.Object("weak", new Vector3(5, 0));
+        weak.Box(1, 1);
+        weak.Add<BreakObject>(b => b.particle = particle);
+        Engine.Step();
+        Mover("boss shot", Vector3.zero, "BossBullet");
+        Engine.Step();
+        Assert.Equal(2, strong.GetComponent<BreakObject>().HP);
+        Mover("hook", Vector3.zero, "Hook");
+        Engine.Step();
+        Assert.Equal(new Color(1, 0, 0), paint.color);
+        Engine.Run(6);
+        Assert.Equal(new Color(0, 0, 0, 0), paint.color);
+        Mover("shot", Vector3.zero, "Bullet");
+        Mover("shot", new Vector3(5, 0), "ShotGunBullet");
+        Engine.Run(2);
+        Assert.False(strong);
+        Assert.False(weak);
+        Assert.Equal(4, Named("Cube(Clone)").Length);
+        Assert.Equal(2, Named("dust(Clone)").Length);
+    }
+
+    [Fact]
+    public void J16_ShakeObjectShakesAndSoundsOnceForThePlayer()
+    {
+        var s = Scene();
+        var thing = Make.Object("crate", new Vector3(30, 0));
+        thing.Box(1, 1);
+        var audio = thing.Add<AudioSource>();
+        thing.Add<ShakeObject>();
+        Mover("rock", new Vector3(30, 0));
+        Engine.Step();
+        Assert.Equal(0.5f, s.Perlin.m_AmplitudeGain);
+        Assert.Equal(0, audio.plays);
+        Mover("p1", new Vector3(30, 0), "Player");
+        Mover("p2", new Vector3(30, 0.5f), "Player");
+        Engine.Step();
+        Assert.Equal(1, audio.plays);
+    }
+
+    [Fact]
+    public void J16_TimersSwitchOffAndDelete()
+    {
+        var g = Make.Object("spark", Vector3.zero);
+        var circle = g.Circle(1);
+        g.Add<ColliderTimer>(t => { t.circle = circle; t.Time = 0.1f; });
+        g.Add<InstantDelete>(d => d.DeleteTime = 0.3f);
+        Engine.Run(7);
+        Assert.False(circle.enabled);
+        Assert.True(g);
+        Engine.Run(10);
+        Assert.False(g);
+    }
+}
+
+public class EnergyCubeTests : GameTest
+{
+    [Fact]
+    public void J25_CubesBurstHomeAndVanishAtTheHead()
+    {
+        var s = Scene(x => x.Enemy.SetActive(false));
+        var cube = Object.Instantiate(s.EnergyCube, s.Head.transform.position + new Vector3(6, 0), Quaternion.identity);
+        var rb = cube.GetComponent<Rigidbody2D>();
+        Engine.Step();
+        Vector2 burst = rb.velocity;
+        Engine.Run(20);
+        Assert.Equal(burst, rb.velocity);
+        Engine.Run(300);
+        Assert.False(cube);
+    }
+
+    [Fact]
+    public void J25_ShieldCubesGoAtHomingSpeedAndCubesStopWhenDead()
+    {
+        var s = Scene(x => x.Enemy.SetActive(false));
+        var head = s.Head.transform.position;
+        var cube = Object.Instantiate(s.EnergyCube, head + new Vector3(6, 0), Quaternion.identity);
+        cube.GetComponent<EnergyCube>().shieldcube = true;
+        Engine.Run(27);
+        Assert.Equal(new Vector2(-5, 0), cube.GetComponent<Rigidbody2D>().velocity);
+
+        movement.Dead = true;
+        var late = Object.Instantiate(s.EnergyCube, head, Quaternion.identity);
+        Engine.Run(3);
+        Assert.False(late.GetComponent<EnergyCube>().enabled);
+        Assert.True(late);
+    }
+}
