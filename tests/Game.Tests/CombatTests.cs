@@ -287,13 +287,18 @@ public class EnergyCubeTests : GameTest
     public void J25_CubesBurstHomeAndVanishAtTheHead()
     {
         var s = Scene(x => x.Enemy.SetActive(false));
-        var cube = Object.Instantiate(s.EnergyCube, s.Head.transform.position + new Vector3(6, 0), Quaternion.identity);
+        var cube = Object.Instantiate(s.EnergyCube, s.Head.transform.position + new Vector3(100, 0), Quaternion.identity);
         var rb = cube.GetComponent<Rigidbody2D>();
         Engine.Step();
         Vector2 burst = rb.velocity;
         Engine.Run(20);
         Assert.Equal(burst, rb.velocity);
-        Engine.Run(300);
+        Engine.Run(10);
+        Vector2 before = rb.velocity;
+        Engine.Step();
+        Assert.True(rb.velocity.x < before.x);
+        cube.transform.position = s.Head.transform.position;
+        Engine.Step();
         Assert.False(cube);
     }
 
