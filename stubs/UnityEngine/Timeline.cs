@@ -101,7 +101,11 @@ namespace UnityEngine.Playables
                 if (inside && !on) playable.behaviour?.OnBehaviourPlay(playable, new FrameData());
                 if (!inside && on) playable.behaviour?.OnBehaviourPause(playable, new FrameData());
             }
-            if (time >= end) playing = false;
+            if (time >= end)
+            {
+                time = end;
+                playing = false;
+            }
             return true;
         }
     }
