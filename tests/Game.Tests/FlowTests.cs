@@ -34,9 +34,6 @@ public class FlowTests : GameTest
         return p;
     }
 
-    static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
-
     [Fact]
     public void J13_CoreCutsceneCallsOnAndStopAndPlayResumes()
     {

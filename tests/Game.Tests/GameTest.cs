@@ -52,6 +52,10 @@ public abstract class GameTest
         return s.HandR.transform.GetChild(1).gameObject;
     }
 
+    /// <summary>Sets a private [SerializeField] field as the scene file would.</summary>
+    protected static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+
     /// <summary>Live scene objects whose name starts with the given text.</summary>
     protected static GameObject[] Named(string name) =>
         Engine.SceneObjects.Where(g => g.name.StartsWith(name)).ToArray();
