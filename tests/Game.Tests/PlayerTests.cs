@@ -39,6 +39,28 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
+    public void J01_FeetRaiseDustOnHardLandingsAndTheBodyRightsItself()
+    {
+        var s = Scene(x => x.Enemy.SetActive(false));
+        var leg = s.Legs[0];
+        leg.transform.position += new Vector3(0, 1);
+        Engine.Step();
+        leg.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -10);
+        Engine.Run(6);
+        Assert.Single(Named("HitParticle(Clone)"));
+        leg.transform.position = new Vector3(leg.transform.position.x, -1.85f);
+        leg.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        Engine.Run(15);
+        leg.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -4);
+        Engine.Run(8);
+        Assert.Single(Named("HitParticle(Clone)"));
+
+        s.Torso.transform.rotation = Quaternion.Euler(0, 0, 90);
+        Engine.Run(12);
+        Assert.InRange(Mathf.DeltaAngle(0, s.Torso.GetComponent<Rigidbody2D>().rotation), 0f, 1f);
+    }
+
+    [Fact]
     public void J01_JumpPadsSetTheVerticalSpeed()
     {
         var s = Scene();
@@ -147,6 +169,43 @@ public class WeaponTests : GameTest
         var dropped = Named("Gun_Pistol(Clone)");
         Assert.Single(dropped);
         Assert.Equal(7, dropped[0].GetComponent<Pistol_Item>().BulletNUM);
+    }
+
+    [Fact]
+    public void J03_ShieldIsHeldThrownAndHitsOnlyWhileFast()
+    {
+        var s = Scene(x => x.Enemy.SetActive(false));
+        Object.Destroy(s.FloorPistol);
+        var thrown = Make.Prefab("Shield");
+        thrown.Body();
+        var solid = thrown.Box(1, 1);
+        thrown.Add<Item>(i => i.collider = solid);
+        var held = Make.Prefab("Consent");
+        held.Add<Consent>(c => { c.bulletcanvas = Make.Prefab("ShieldCanvas"); c.Consent_Item = thrown; });
+        s.HandR.items[4] = held;
+        var floor = Make.Object("Item_Shield(Clone)", s.HandR.transform.position + new Vector3(1.2f, 0), null, Make.Item);
+        floor.Circle(0.5f, true);
+        floor.Add<SpriteRenderer>();
+        var look = floor.Add<Consent_Item>(c => { c.Nomal = new Sprite(); c.Grow = new Sprite(); });
+        Engine.Run(2);
+        Assert.Same(look.Grow, floor.GetComponent<SpriteRenderer>().sprite);
+        PressKey(KeyCode.E);
+        Assert.Equal(5, PickUpItem.hasgunnum);
+        Assert.Equal(new Vector3(5, 1, 1), s.HandR.transform.GetChild(1).localScale);
+        Assert.Single(Named("ShieldCanvas(Clone)"));
+
+        s.HandR.GetComponent<Rigidbody2D>().velocity = new Vector2(8, 0);
+        s.HandR.gameObject.SendMessage("POI");
+        Engine.Step();
+        Assert.False(s.HandR.enabled);
+        Assert.Empty(Named("ShieldCanvas(Clone)"));
+        var item = Assert.Single(Named("Shield(Clone)"));
+        Assert.Equal(new Vector2(8, 0), item.GetComponent<Rigidbody2D>().velocity);
+        Engine.Step();
+        Assert.True(item.GetComponent<BoxCollider2D>().enabled);
+        item.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        Engine.Step();
+        Assert.False(item.GetComponent<BoxCollider2D>().enabled);
     }
 
     [Fact]
