@@ -50,7 +50,6 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             frame++;
-            Time.frameCount = frame;
 
             var comps = Live.SelectMany(g => g.All.OfType<MonoBehaviour>()).ToList();
             foreach (var mb in comps.Where(c => !c.awoken))
@@ -93,7 +92,7 @@ namespace UnityEngine
             Physics2D.Reset();
             Input.Reset();
             SceneManagement.SceneManager.Reset();
-            Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0;
+            Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
             frame = 0;
             quit = false;
         }
@@ -204,7 +203,7 @@ namespace UnityEngine
             g.transform.localRotation = source.transform.localRotation;
             foreach (var c in source.All.Where(c => !(c is Transform)))
                 map[c] = g.AddComponent(c.GetType());
-            foreach (Transform child in source.transform) CopyTree(child.gameObject, g.transform, map);
+            foreach (var child in source.transform.children) CopyTree(child.gameObject, g.transform, map);
             return g;
         }
 
@@ -240,7 +239,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         internal static double time;
-        public static int frameCount { get; internal set; }
     }
 
     public static class Application

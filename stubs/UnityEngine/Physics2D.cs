@@ -12,10 +12,9 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float mass = 1f;
         internal Vector2 force;
-        internal float torque;
+        internal float torque, angularVelocity;
 
         public float rotation
         {
@@ -111,15 +110,12 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -153,7 +149,7 @@ namespace UnityEngine
                 if (t.HasValue && t.Value <= distance && t.Value < nearest)
                 {
                     nearest = t.Value;
-                    best = new RaycastHit2D { collider = c, point = origin + d * t.Value, distance = t.Value };
+                    best = new RaycastHit2D { collider = c, point = origin + d * t.Value };
                 }
             }
             return best;

@@ -36,7 +36,6 @@ namespace UnityEngine.UI
     {
         public float fillAmount = 1f;
         public Color color = Color.white;
-        public Sprite sprite;
     }
 
     public class Text : EventSystems.UIBehaviour
