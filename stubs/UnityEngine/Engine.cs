@@ -62,9 +62,9 @@ namespace UnityEngine
                 mb.started = true;
                 Call(mb, "Start", null);
             }
-            foreach (var mb in Running()) Call(mb, "FixedUpdate", null);
+            Broadcast("FixedUpdate");
             Physics2D.Step(Time.deltaTime);
-            foreach (var mb in Running()) Call(mb, "Update", null);
+            Broadcast("Update");
             RunScheduled();
             foreach (var advance in animated.ToList())
                 if (!advance()) animated.Remove(advance);
@@ -102,8 +102,12 @@ namespace UnityEngine
             foreach (var g in objects.Where(g => g.transform.parent == null).ToList()) MarkDestroyed(g);
         }
 
-        static IEnumerable<MonoBehaviour> Running() =>
-            Live.SelectMany(g => g.All.OfType<MonoBehaviour>()).Where(c => c.started && c.enabled).ToList();
+        /// <summary>Sends a frame message to every started behaviour still enabled and active when its turn comes.</summary>
+        static void Broadcast(string message)
+        {
+            foreach (var mb in Live.SelectMany(g => g.All.OfType<MonoBehaviour>()).Where(c => c.started).ToList())
+                if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, message, null);
+        }
 
         internal static MethodInfo Find(Type type, string name, int args)
         {
