@@ -51,7 +51,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             frame++;
 
-            var comps = Live.SelectMany(g => g.All.OfType<MonoBehaviour>()).ToList();
+            var comps = Behaviours();
             foreach (var mb in comps.Where(c => !c.awoken))
             {
                 mb.awoken = true;
@@ -102,10 +102,12 @@ namespace UnityEngine
             foreach (var g in objects.Where(g => g.transform.parent == null).ToList()) MarkDestroyed(g);
         }
 
+        static List<MonoBehaviour> Behaviours() => Live.SelectMany(g => g.All.OfType<MonoBehaviour>()).ToList();
+
         /// <summary>Sends a frame message to every started behaviour still enabled and active when its turn comes.</summary>
         static void Broadcast(string message)
         {
-            foreach (var mb in Live.SelectMany(g => g.All.OfType<MonoBehaviour>()).Where(c => c.started).ToList())
+            foreach (var mb in Behaviours().Where(c => c.started))
                 if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, message, null);
         }
 

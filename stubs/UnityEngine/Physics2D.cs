@@ -183,12 +183,13 @@ namespace UnityEngine
         static void Contacts()
         {
             var all = Colliders(~0);
+            var bodies = all.Select(c => c.attachedRigidbody).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    var ra = a.attachedRigidbody; var rb = b.attachedRigidbody;
+                    var ra = bodies[i]; var rb = bodies[j];
                     if ((ra == null && rb == null) || ReferenceEquals(ra, rb) || ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || !Touch(a, b)) continue;
                     now.Add((a, b));
                 }
