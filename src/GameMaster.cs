@@ -26,6 +26,7 @@ public class GameMaster : MonoBehaviour
     {
         BossMovie.ismessage = false;
         BossMovie.ismessagetwo = false;
+        BossMovie.ismessagethree = false;
         // Re-arms the intro movie so the next PlayScene load shows it again.
         StartMovie = true;
         SceneManager.LoadScene("PlayScene");

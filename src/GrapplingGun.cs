@@ -84,6 +84,7 @@ public class GrapplingGun : MonoBehaviour
         {
             testjoint.enabled = false;
             tester = false;
+            joint = false;
             Destroy(hook);
             var clone = Instantiate(GrapplingGun_Item, transform.position, transform.rotation);
             clone.GetComponent<Rigidbody2D>().velocity = rb.velocity;
@@ -154,6 +155,7 @@ public class GrapplingGun : MonoBehaviour
     {
         testjoint.enabled = false;
         tester = false;
+        joint = false;
         var clone = Instantiate(GrapplingGun_Item, transform.position, transform.rotation);
         clone.GetComponent<Rigidbody2D>().velocity = rb.velocity;
         Destroy(gameObject);

@@ -97,7 +97,18 @@ namespace UnityEngine
     public class DistanceJoint2D : Behaviour
     {
         public float distance = 1f;
-        public Rigidbody2D connectedBody;
+        Rigidbody2D connected;
+
+        /// <summary>Connecting a body sets the distance to the gap between the two, as Unity's autoConfigureDistance does.</summary>
+        public Rigidbody2D connectedBody
+        {
+            get => connected;
+            set
+            {
+                connected = value;
+                if (value) distance = Vector2.Distance(transform.position, value.transform.position);
+            }
+        }
     }
 
     public class HingeJoint2D : Behaviour

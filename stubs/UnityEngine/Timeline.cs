@@ -85,7 +85,8 @@ namespace UnityEngine.Playables
         }
 
         public void Pause() => playing = false;
-        public void Resume() => playing = true;
+        /// <summary>Goes on only with a director that Play started.</summary>
+        public void Resume() => playing = registered;
 
         bool Advance()
         {

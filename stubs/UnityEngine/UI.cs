@@ -34,8 +34,15 @@ namespace UnityEngine.UI
 {
     public class Image : EventSystems.UIBehaviour
     {
-        public float fillAmount = 1f;
+        float fill = 1f;
         public Color color = Color.white;
+
+        /// <summary>Kept within 0..1 as Unity keeps it.</summary>
+        public float fillAmount
+        {
+            get => fill;
+            set => fill = Mathf.Clamp01(value);
+        }
     }
 
     public class Text : EventSystems.UIBehaviour

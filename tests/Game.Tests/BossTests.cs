@@ -13,10 +13,13 @@ public class BossTests : GameTest
         return g;
     }
 
+    /// <summary>The boss's cutscene, played to its STOP as on entering the boss room.</summary>
     static BossMovie Movie()
     {
         var m = Make.Object("BossMovie", Vector3.zero);
-        return m.Add<BossMovie>(b => b.pd = m.Add<PlayableDirector>());
+        var movie = m.Add<BossMovie>(b => b.pd = Director(m, (0, "STOP"), (10, "none")));
+        movie.pd.Play();
+        return movie;
     }
 
     static T Arm<T>(Transform parent, Vector3 at) where T : Component => Part("arm", parent, at).Add<T>();
@@ -65,6 +68,7 @@ public class BossTests : GameTest
         Engine.Run(40);
         Assert.Equal(16, sound.plays);
 
+        Assert.False(movie.pd.isPlaying);
         hp.HP = 0;
         Engine.Run(15);
         Assert.True(electro.activeSelf);
@@ -129,6 +133,7 @@ public class BossTests : GameTest
         Engine.Run(2);
         Assert.Equal(0, core.GetComponent<Rigidbody2D>().velocity.y);
 
+        Assert.False(movie.pd.isPlaying);
         hp.HP = 0;
         Engine.Step();
         Assert.False(anim.enabled || needle.enabled);
@@ -256,6 +261,7 @@ public class BossTests : GameTest
         Assert.Equal(5, anim.GetInteger("STATE"));
         Assert.Equal(new Vector2(350, -200), rb.velocity);
 
+        Assert.False(movie.pd.isPlaying);
         hp.HP = 0;
         Engine.Step();
         Assert.False(guns[0].activeSelf || guns[1].activeSelf);

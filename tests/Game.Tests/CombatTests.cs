@@ -24,7 +24,7 @@ public class DamageTests : GameTest
         PressKey(KeyCode.E);
         Engine.Step();
         int deaths = TimeCounter.deathCount;
-        s.PlayerHP.HP = 0;
+        s.PlayerHP.HP = -1.42f;
         Engine.Run(5);
         Assert.True(movement.Dead);
         Assert.Equal(deaths + 1, TimeCounter.deathCount);

@@ -1,31 +1,12 @@
 using System.Linq;
-using Selrarel.TimelineEvents;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
-using UnityEngine.Timeline;
 using UnityEngine.UI;
 using Xunit;
 
 public class FlowTests : GameTest
 {
-    /// <summary>A director on its own object playing a timeline of event clips (time, method) bound to target.</summary>
-    static PlayableDirector Director(GameObject target, params (double at, string method)[] events)
-    {
-        var timeline = new TimelineAsset();
-        var track = timeline.CreateTrack<TimelineEventTrack>();
-        foreach (var (at, method) in events)
-        {
-            var clip = track.CreateClip<TimelineEventClip>();
-            clip.start = at;
-            clip.duration = 0.1;
-            ((TimelineEventClip)clip.asset).template.MethodName = method;
-        }
-        var pd = Make.Object("director", Vector3.zero).Add<PlayableDirector>(d => d.playableAsset = timeline);
-        pd.SetGenericBinding(track, target);
-        return pd;
-    }
-
     static GameObject Walker(Vector3 at)
     {
         var p = Make.Object("player", at, null, 0, "Player");
@@ -115,12 +96,12 @@ public class FlowTests : GameTest
             Make.Object("PlayerCanvas", Vector3.zero).Add<CanvasScript>().gameObject.Add<Animator>();
         });
         var master = Make.Object("menu", Vector3.zero).Add<GameMaster>();
-        BossMovie.ismessage = BossMovie.ismessagetwo = true;
+        BossMovie.ismessage = BossMovie.ismessagetwo = BossMovie.ismessagethree = true;
         GameMaster.fps = 60;
         master.LoadPlayScene();
         Engine.Run(2);
         Assert.Equal("PlayScene", SceneManager.GetActiveScene().name);
-        Assert.False(BossMovie.ismessage || BossMovie.ismessagetwo);
+        Assert.False(BossMovie.ismessage || BossMovie.ismessagetwo || BossMovie.ismessagethree);
         Assert.True(intro.activeSelf);
         Assert.Equal(60, Application.targetFrameRate);
 

@@ -1,5 +1,8 @@
 using System.Linq;
+using Selrarel.TimelineEvents;
 using UnityEngine;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -50,6 +53,23 @@ public abstract class GameTest
         PressKey(KeyCode.E);
         Engine.Run(3);
         return s.HandR.transform.GetChild(1).gameObject;
+    }
+
+    /// <summary>A director on its own object playing a timeline of event clips (time, method) bound to target.</summary>
+    protected static PlayableDirector Director(GameObject target, params (double at, string method)[] events)
+    {
+        var timeline = new TimelineAsset();
+        var track = timeline.CreateTrack<TimelineEventTrack>();
+        foreach (var (at, method) in events)
+        {
+            var clip = track.CreateClip<TimelineEventClip>();
+            clip.start = at;
+            clip.duration = 0.1;
+            ((TimelineEventClip)clip.asset).template.MethodName = method;
+        }
+        var pd = Make.Object("director", Vector3.zero).Add<PlayableDirector>(d => d.playableAsset = timeline);
+        pd.SetGenericBinding(track, target);
+        return pd;
     }
 
     /// <summary>Sets a private [SerializeField] field as the scene file would.</summary>

@@ -289,7 +289,6 @@ public class WeaponTests : GameTest
         var s = Scene();
         Holding(s, s.GrappleItem, 0);
         var joint = s.HandR.GetComponent<DistanceJoint2D>();
-        joint.distance = 5;
         Make.Object("wall", new Vector3(8, 0)).Box(1, 20);
         Input.SetButton("Fire0", true);
         Engine.Step();
@@ -298,12 +297,26 @@ public class WeaponTests : GameTest
         Assert.True(hook.GetComponent<HingeJoint2D>().enabled);
         Assert.True(joint.enabled);
         Assert.Same(hook.GetComponent<Rigidbody2D>(), joint.connectedBody);
-        Assert.True(joint.distance < 5);
+        float gap = joint.distance;
+        Assert.True(gap > 3);
+        Engine.Run(5);
+        Assert.Equal(gap - 1, joint.distance, 3);
+        Engine.Run(50);
+        Assert.InRange(joint.distance, 0.8f, 1f);
         Input.SetButton("Fire0", false);
         Engine.Step();
         Engine.Step();
         Assert.False(hook);
         Assert.False(joint.enabled);
+
+        s.HandR.transform.position = new Vector3(1.5f, -2);
+        s.HandR.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        Input.SetButton("Fire0", true);
+        Engine.Run(15);
+        Assert.True(joint.enabled);
+        Press("Poi");
+        Assert.False(joint.enabled);
+        Assert.Single(Named("Gun_Grapplegun(Clone)"));
     }
 
     [Fact]
