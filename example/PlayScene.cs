@@ -23,10 +23,11 @@ public class PlayScene
     public CameraShake Shake;
     public CinemachineBasicMultiChannelPerlin Perlin;
     public Enemymovement EnemyMove;
-    public GameObject Bullet, EnemyBullet, HitParticle, EnergyCube, Hook;
-    public GameObject PistolItem, SmgItem, ShotgunItem, GrappleItem;
-    public GameObject Pistol, Smg, Shotgun, Grapple;
+    public GameObject Bullet, EnemyBullet, Pellet, HitParticle, EnergyCube, Hook;
+    public GameObject PistolItem, SmgItem, ShotgunItem, GrappleItem, ShieldItem, ThrownShield;
+    public GameObject Pistol, Smg, Shotgun, Grapple, Shield;
     public GameObject FloorPistol;
+    public Image HPBar;
 
     /// <summary>Registers the builder for "PlayScene" and loads it at the end of the next frame.</summary>
     public static void Load()
@@ -48,7 +49,6 @@ public class PlayScene
         s.BuildPlayer();
         s.BuildEnemy();
         s.FloorPistol = Object.Instantiate(s.PistolItem, new Vector3(3.5f, -1f), Quaternion.identity);
-        s.FloorPistol.GetComponent<Pistol_Item>().BulletNUM = 15;
         return s;
     }
 
@@ -73,6 +73,7 @@ public class PlayScene
         WindowAnim = window.Add<Animator>();
         var text = Make.Object("Message", Vector3.zero, window.transform).Add<Text>();
         CanvasDirector = Canvas.Add<CanvasDirector>(d => { d.shieldHolder = holder; d.playerwindow = WindowAnim; d.messagetext = text; });
+        HPBar = Make.Bar(Canvas.transform, "PlayerHPbar");
     }
 
     void BuildPlayer()
@@ -89,6 +90,7 @@ public class PlayScene
             Legs[i] = Make.Object(i == 0 ? "leg_L" : "leg_R", new Vector3(i == 0 ? -0.3f : 0.3f, -2.2f), t, Make.Player, "Player");
             Legs[i].Body();
             Legs[i].Circle(0.3f);
+            Legs[i].Add<SpriteRenderer>();
             Legs[i].Add<foot>(f => { f.particle = HitParticle; f.footpos = Legs[i].transform; });
         }
         HandL = Hand("hand_L", -1.5f);
@@ -101,7 +103,7 @@ public class PlayScene
         Head.Circle(0.5f);
         Head.Add<SpriteRenderer>();
         var heads = Head.Add<Heads>(h => { h.headImg = Sprites(4); h.activetime = 0.3f; h.energycube = EnergyCube; h.particle7 = HitParticle; });
-        Make.Object("targeter", new Vector3(0, -1), t);
+        Make.Object("targeter", Torso.transform.position, Torso.transform);
 
         PlayerAnim = Player.Add<Animator>();
         var audio = Player.Add<AudioSource>();
@@ -117,8 +119,9 @@ public class PlayScene
         PlayerHP = Player.Add<HPmanager>(h => { h.HP = 10; h.audiosource = audio; h.postanim = PostAnim; });
         Player.Add<ShakeMessanger>();
         PlayerHP.movementscript = Movement;
+        HPBar.gameObject.Add<PlayerHPbar>(b => { b.hpmanager = PlayerHP; b.max = 10; b.speed = 5; });
         foreach (var part in new[] { Torso, Legs[0], Legs[1], Head })
-            part.Add<DamageCheck>(d => { d.hpmanager = PlayerHP; d.head = Head; d.Head = part == Head; d.particle9 = HitParticle; });
+            part.Add<DamageCheck>(d => { d.hpmanager = PlayerHP; d.head = Head; d.Head = part == Head; d.particle9 = HitParticle; d.startcolor = Color.white; d.shielldcolor = HitColor; });
     }
 
     PickUpItem Hand(string name, float x)
@@ -131,7 +134,7 @@ public class PlayScene
         Make.Object("ArmCircle", hand.transform.position, hand.transform, Make.Player, "ArmCircle").Circle(1.5f, true);
         return hand.Add<PickUpItem>(p =>
         {
-            p.items = new[] { Pistol, Smg, Shotgun, Grapple, null };
+            p.items = new[] { Pistol, Smg, Shotgun, Grapple, Shield };
             p.handpos = hand.transform;
             p.itemLayer = 1 << Make.Item;
         });
@@ -184,8 +187,10 @@ public class PlayScene
             m.barimg = Make.Bar(t, "enemy_ammo"); m.reroadbar = reload.gameObject;
         });
         foreach (var part in new[] { body, head })
-            part.Add<DamageCheck>(d => { d.hpmanager = EnemyHP; d.head = head; d.Head = part == head; d.particle9 = HitParticle; });
+            part.Add<DamageCheck>(d => { d.hpmanager = EnemyHP; d.head = head; d.Head = part == head; d.particle9 = HitParticle; d.startcolor = Color.white; d.shielldcolor = HitColor; });
     }
+
+    static readonly Color HitColor = new Color(1, 0.3f, 0.3f);
 
     static Sprite[] Sprites(int n)
     {
@@ -199,6 +204,7 @@ public class PlayScene
         HitParticle = Make.Particle("HitParticle");
         Bullet = Projectile("Bullet", "Bullet");
         EnemyBullet = Projectile("EnemyBullet", "MiniBullet");
+        Pellet = Projectile("ShotGunBullet", "ShotGunBullet");
         EnergyCube = Make.Prefab("EnergyCube");
         EnergyCube.Body();
         EnergyCube.Circle(0.2f, true);
@@ -210,38 +216,51 @@ public class PlayScene
         Hook.Add<Grappling_Hook>();
 
         PistolItem = FloorItem("Gun_Pistol");
-        PistolItem.Add<Pistol_Item>(i => i.bulletbar = PistolItem.transform.GetChild(1).GetComponent<Image>());
+        PistolItem.Add<Pistol_Item>(i => { i.BulletNUM = 15; i.bulletbar = PistolItem.transform.GetChild(1).GetComponent<Image>(); });
         SmgItem = FloorItem("Gun_Submachinegun");
-        SmgItem.Add<SubmachineGun_Item>(i => i.bulletbar = SmgItem.transform.GetChild(1).GetComponent<Image>());
+        SmgItem.Add<SubmachineGun_Item>(i => { i.BulletNUM = 30; i.bulletbar = SmgItem.transform.GetChild(1).GetComponent<Image>(); });
         ShotgunItem = FloorItem("Gun_Shotgun");
-        ShotgunItem.Add<Pistol_Item>(i => { i.maxNum = 9; i.bulletbar = ShotgunItem.transform.GetChild(1).GetComponent<Image>(); });
+        ShotgunItem.Add<Pistol_Item>(i => { i.maxNum = 9; i.BulletNUM = 9; i.bulletbar = ShotgunItem.transform.GetChild(1).GetComponent<Image>(); });
         GrappleItem = FloorItem("Gun_Grapplegun");
         GrappleItem.Add<GrapplingGun_Item>();
+        ThrownShield = Make.Prefab("Shield");
+        ThrownShield.Body();
+        var solid = ThrownShield.Box(1, 1);
+        ThrownShield.Add<Item>(i => i.collider = solid);
+        Shield = Make.Prefab("Consent");
+        Shield.Add<Consent>(c => { c.bulletcanvas = Make.Prefab("ShieldCanvas"); c.Consent_Item = ThrownShield; });
+        ShieldItem = Make.Prefab("Item_Shield", Make.Item);
+        ShieldItem.Circle(0.5f, true);
+        ShieldItem.Add<SpriteRenderer>();
+        ShieldItem.Add<Consent_Item>(c => { c.Nomal = new Sprite(); c.Grow = new Sprite(); });
 
         Pistol = HeldGun("Pistol", out var muzzle, out var bar, out var reload);
         Pistol.Add<Pistol>(g =>
         {
             g.bullet = Bullet; g.particle = HitParticle; g.muzzle = muzzle; g.cool_Time = 0.3f; g.reroad_Time = 1.5f;
             g.bulletSpeed = 40; g.handow = 1; g.Pistol_Item = PistolItem; g.barimg = bar; g.reroadbar = reload;
+            g.clip1 = new AudioClip(); g.clip2 = new AudioClip(); g.clip3 = new AudioClip();
         });
         Smg = HeldGun("SubmachineGun", out muzzle, out bar, out reload);
         Smg.Add<SubmachineGun>(g =>
         {
             g.NumBullet = 30; g.bullet = Bullet; g.particle = HitParticle; g.muzzle = muzzle; g.Bure = 0.05f; g.cool_Time = 0.1f;
             g.reroad_Time = 2f; g.bulletSpeed = 40; g.handow = 0.5f; g.SubmachineGun_Item = SmgItem; g.barimg = bar; g.reroadbar = reload;
+            g.clip1 = new AudioClip(); g.clip2 = new AudioClip(); g.clip3 = new AudioClip();
         });
         Shotgun = HeldGun("ShotGun", out muzzle, out bar, out reload);
         Shotgun.Add<ShotGun>(g =>
         {
-            g.bullet = Bullet; g.particle = HitParticle; g.muzzle = muzzle; g.cool_Time = 0.5f; g.reroad_Time = 2f; g.bulletSpeed = 40;
+            g.bullet = Pellet; g.particle = HitParticle; g.muzzle = muzzle; g.cool_Time = 0.5f; g.reroad_Time = 2f; g.bulletSpeed = 40;
             g.handow = 2; g.Bure = 0.2f; g.Pistol_Item = ShotgunItem; g.barimg = bar; g.reroadbar = reload;
+            g.clip1 = new AudioClip(); g.clip2 = new AudioClip(); g.clip3 = new AudioClip();
         });
         Grapple = HeldGun("GrapplingGun", out muzzle, out bar, out reload);
         Grapple.Add<LineRenderer>();
         Grapple.Add<GrapplingGun>(g =>
         {
             g.grappling_hook = Hook; g.GrapplingGun_Item = GrappleItem; g.particle = HitParticle; g.muzzle = muzzle;
-            g.bulletSpeed = 40; g.handow = 1; g.hikiyosepower = 1; g.roapdistance = 20;
+            g.bulletSpeed = 40; g.handow = 1; g.hikiyosepower = 1; g.roapdistance = 20; g.clip1 = new AudioClip();
         });
     }
 

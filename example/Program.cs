@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -35,6 +36,12 @@ public static class Program
                 Console.Error.WriteLine($"'{unknown}' is not an input the game uses; line skipped");
                 continue;
             }
+            var notNumber = words.Skip(1).FirstOrDefault(w => w.Contains('=') && !float.TryParse(w.Substring(w.IndexOf('=') + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out _));
+            if (notNumber != null)
+            {
+                Console.Error.WriteLine($"'{notNumber}' has a value that is not a number; line skipped");
+                continue;
+            }
             Hold(words.Skip(1).ToArray());
             Engine.Run(frames);
             Console.WriteLine(Status(PlayScene.Current));
@@ -49,7 +56,7 @@ public static class Program
         foreach (var a in Axes)
         {
             var given = inputs.FirstOrDefault(i => i.StartsWith(a + "="));
-            Input.SetAxis(a, given == null ? 0f : float.Parse(given.Substring(a.Length + 1), System.Globalization.CultureInfo.InvariantCulture));
+            Input.SetAxis(a, given == null ? 0f : float.Parse(given.Substring(a.Length + 1), CultureInfo.InvariantCulture));
         }
     }
 

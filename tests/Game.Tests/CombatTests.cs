@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -19,8 +18,7 @@ public class DamageTests : GameTest
     {
         var s = Scene();
         s.Enemy.SetActive(false);
-        var bar = Make.Object("hpbar", Vector3.zero).Add<Image>();
-        bar.gameObject.Add<PlayerHPbar>(b => { b.hpmanager = s.PlayerHP; b.max = 10; b.speed = 5; });
+        var bar = s.HPBar;
         PressKey(KeyCode.E);
         Engine.Step();
         int deaths = TimeCounter.deathCount;
@@ -76,10 +74,13 @@ public class DamageTests : GameTest
         var s = Scene();
         s.Enemy.SetActive(false);
         var hp = s.PlayerHP;
-        Shot("Bullet", s.Torso); Shot("Bullet", s.Torso);
+        var leg = s.Legs[0].GetComponent<SpriteRenderer>();
+        Shot("Bullet", s.Legs[0]); Shot("Bullet", s.Torso);
         Engine.Step();
         Assert.Equal(9, hp.HP);
+        Assert.NotEqual(Color.white, leg.color);
         Engine.Run(5);
+        Assert.Equal(Color.white, leg.color);
         Shot("ShotGunBullet", s.Torso); Shot("ShotGunBullet", s.Torso);
         Engine.Run(4);
         Assert.Equal(7.4f, hp.HP, 3);
@@ -153,6 +154,7 @@ public class EnemyTests : GameTest
         Engine.Run(5);
         var drop = Assert.Single(Named("Gun_Pistol(Clone)"));
         Assert.True(drop.GetComponent<Pistol_Item>().Left);
+        Assert.Equal(15, drop.GetComponent<Pistol_Item>().BulletNUM);
         Assert.False(s.EnemyGun);
         Assert.Equal(1, door.locknum);
         Assert.Equal("Dead_Enemy", s.EnemyAnim.state);

@@ -92,7 +92,7 @@ public class ExampleTests : GameTest
     public void Example_PlaysThePlaySceneFromTypedInput()
     {
         PlayScene.Load();
-        foreach (var line in new[] { "20 Horizontal=1", "1 E", "10", "1 Fire0", "20", "1 Fire0", "20", "1 Fire0", "20" })
+        foreach (var line in new[] { "20 Horizontal=0.1", "1 E", "10", "1 Fire0", "20", "1 Fire0", "20", "1 Fire0", "20" })
         {
             var words = line.Split(' ');
             Program.Hold(words[1..]);
@@ -176,17 +176,8 @@ public class WeaponTests : GameTest
     {
         var s = Scene(x => x.Enemy.SetActive(false));
         Object.Destroy(s.FloorPistol);
-        var thrown = Make.Prefab("Shield");
-        thrown.Body();
-        var solid = thrown.Box(1, 1);
-        thrown.Add<Item>(i => i.collider = solid);
-        var held = Make.Prefab("Consent");
-        held.Add<Consent>(c => { c.bulletcanvas = Make.Prefab("ShieldCanvas"); c.Consent_Item = thrown; });
-        s.HandR.items[4] = held;
-        var floor = Make.Object("Item_Shield(Clone)", s.HandR.transform.position + new Vector3(1.2f, 0), null, Make.Item);
-        floor.Circle(0.5f, true);
-        floor.Add<SpriteRenderer>();
-        var look = floor.Add<Consent_Item>(c => { c.Nomal = new Sprite(); c.Grow = new Sprite(); });
+        var floor = Object.Instantiate(s.ShieldItem, s.HandR.transform.position + new Vector3(1.2f, 0), Quaternion.identity);
+        var look = floor.GetComponent<Consent_Item>();
         Engine.Run(2);
         Assert.Same(look.Grow, floor.GetComponent<SpriteRenderer>().sprite);
         PressKey(KeyCode.E);
@@ -213,7 +204,6 @@ public class WeaponTests : GameTest
     {
         var s = Scene();
         var gun = Holding(s, s.PistolItem, 15).GetComponent<Pistol>();
-        gun.clip2 = new AudioClip();
         Press("Fire0");
         var bullet = Assert.Single(Named("Bullet(Clone)"));
         Assert.Equal(new Vector2(40, 0), bullet.GetComponent<Rigidbody2D>().velocity);
@@ -276,7 +266,9 @@ public class WeaponTests : GameTest
         var s = Scene();
         var gun = Holding(s, s.ShotgunItem, 9).GetComponent<ShotGun>();
         Press("Fire0");
-        Assert.Equal(3, Named("Bullet(Clone)").Length);
+        var pellets = Named("ShotGunBullet(Clone)");
+        Assert.Equal(3, pellets.Length);
+        Assert.All(pellets, p => Assert.True(p.CompareTag("ShotGunBullet")));
         Assert.Equal(6, gun.NumBullet);
         Press("Reroad");
         Engine.Run(40);
