@@ -150,6 +150,9 @@ public class EnemyTests : GameTest
         Assert.Equal(2, s.EnemyAnim.GetInteger("STATE"));
         Engine.Run(40);
         Assert.Single(Named("EnemyBullet(Clone)"));
+        s.Torso.transform.position = new Vector3(20, -1);
+        Engine.Step();
+        Assert.Equal(1, s.EnemyAnim.GetInteger("STATE"));
         s.EnemyHP.HP = 0;
         Engine.Run(5);
         var drop = Assert.Single(Named("Gun_Pistol(Clone)"));
