@@ -32,7 +32,7 @@ public class BossHPbar : MonoBehaviour
             {
                 // The trailing bar moves 10 HP per second toward the real HP and the clamp stops
                 // it overshooting, e.g. 30 → 20 takes one second.
-                slowhp = Mathf.Clamp(slowhp - (10 * Time.deltaTime), bosshp, 40f);
+                slowhp = Mathf.Clamp(slowhp - (10 * Time.deltaTime), bosshp, maxhp);
             }
             else
             {

@@ -8,14 +8,13 @@ public class CoreLazer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // When nothing on hitlayer lies within 60 units, hitlazer.point is zero and the beam ends
-        // at the world origin.
+        // When nothing on hitlayer lies within 60 units, the beam ends at the ray's end.
         RaycastHit2D hitlazer = Physics2D.Raycast(transform.position, transform.up, 60, hitlayer);
+        if (!hitlazer) hitlazer.point = transform.position + transform.up * 60;
         lr.positionCount = 2;
         lr.SetPosition(0, transform.position);
         lr.SetPosition(1, hitlazer.point);
         effectpos.position = hitlazer.point;
-        // rotation.z is a quaternion component, not degrees, so this angle stays near 90.
-        effectpos.localEulerAngles = new Vector3(0, 0, transform.rotation.z + 90);
+        effectpos.localEulerAngles = new Vector3(0, 0, transform.eulerAngles.z + 90);
     }
 }

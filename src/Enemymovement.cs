@@ -246,6 +246,9 @@ public class Enemymovement : MonoBehaviour
         // taken only once.
         if (isdead) return;
         isdead = true;
+        // Stops Update, so the dead enemy neither walks nor fires the gun it dropped, even when a
+        // hit sends U.
+        enabled = false;
         Head.SendMessage("Diee");
         anim.Play("Dead_Enemy");
         if (HasGunNum != 0)

@@ -154,7 +154,8 @@ public class HPmanager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Core hits ignore isdamaging and lock out normal and head hits for 0.5 s.
+    /// Core hits ignore isdamaging and lock out normal and head hits for 0.5 s; a reset queued
+    /// earlier is dropped so it cannot end the lockout sooner.
     /// </summary>
     public void CCollisionEnter2D(Collision2D collision)
     {
@@ -163,6 +164,7 @@ public class HPmanager : MonoBehaviour
             audiosource.PlayOneShot(damageSound2);
             HP -= 3;
             isdamaging = true;
+            CancelInvoke("Retu");
             Invoke("Retu", 0.5f);
         }
         if (collision.gameObject.tag == "MiniBullet")
@@ -170,6 +172,7 @@ public class HPmanager : MonoBehaviour
             audiosource.PlayOneShot(damageSound2);
             HP -= 1.5f;
             isdamaging = true;
+            CancelInvoke("Retu");
             Invoke("Retu", 0.5f);
         }
         if (collision.gameObject.tag == "ShotGunBullet")
@@ -177,6 +180,7 @@ public class HPmanager : MonoBehaviour
             audiosource.PlayOneShot(damageSound2);
             HP -= 2.4f;
             isdamaging = true;
+            CancelInvoke("Retu");
             Invoke("Retu", 0.5f);
         }
         if (collision.gameObject.tag == "BossBullet")
@@ -184,6 +188,7 @@ public class HPmanager : MonoBehaviour
             audiosource.PlayOneShot(damageSound2);
             HP -= 2;
             isdamaging = true;
+            CancelInvoke("Retu");
             Invoke("Retu", 0.5f);
         }
     }

@@ -133,6 +133,9 @@ namespace UnityEngine
         internal static void Schedule(MonoBehaviour owner, string name, float seconds) =>
             scheduled.Add(new Scheduled { owner = owner, invoke = name, due = Time.time + seconds });
 
+        internal static void Cancel(MonoBehaviour owner, string name) =>
+            scheduled.RemoveAll(s => s.owner == owner && s.invoke == name);
+
         internal static void Resume(MonoBehaviour owner, Coroutine co)
         {
             if (!co.routine.MoveNext()) return;

@@ -139,6 +139,7 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public void Invoke(string methodName, float time) => Engine.Schedule(this, methodName, time);
+        public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -126,7 +126,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
+        public Vector2 point { get; set; }
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 

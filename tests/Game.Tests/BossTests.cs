@@ -191,6 +191,10 @@ public class BossTests : GameTest
         Engine.Run(2);
         Assert.False(shot);
         Assert.Single(Named("Blast(Clone)"));
+        wall.transform.position = new Vector3(100, 10);
+        Engine.Step();
+        Assert.Equal(new Vector3(0, 60), line.GetPosition(1));
+        Assert.Equal(new Vector3(0, 60), effect.transform.position);
     }
 
     [Fact]

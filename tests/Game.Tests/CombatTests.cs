@@ -161,6 +161,11 @@ public class EnemyTests : GameTest
         Assert.False(s.EnemyGun);
         Assert.Equal(1, door.locknum);
         Assert.Equal("Dead_Enemy", s.EnemyAnim.state);
+        var leg = s.EnemyMove.leftLeg.GetComponent<Rigidbody2D>();
+        Engine.Run(30);
+        var stride = leg.velocity;
+        Engine.Run(30);
+        Assert.Equal(stride, leg.velocity);
     }
 
     [Theory]
