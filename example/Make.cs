@@ -48,6 +48,16 @@ public static class Make
         return p;
     }
 
+    /// <summary>
+    /// Gives each AudioClip field of a component its own clip, as the scene's sound assets would;
+    /// the guns hold theirs in like-named fields but share no base class.
+    /// </summary>
+    public static void Sounds(Component c)
+    {
+        foreach (var field in c.GetType().GetFields())
+            if (field.FieldType == typeof(AudioClip)) field.SetValue(c, new AudioClip());
+    }
+
     /// <summary>An image child, e.g. an ammo or reload bar.</summary>
     public static UnityEngine.UI.Image Bar(Transform parent, string name) =>
         Object(name, parent.position, parent).Add<UnityEngine.UI.Image>();

@@ -239,28 +239,29 @@ public class PlayScene
         {
             g.bullet = Bullet; g.particle = HitParticle; g.muzzle = muzzle; g.cool_Time = 0.3f; g.reroad_Time = 1.5f;
             g.bulletSpeed = 40; g.handow = 1; g.Pistol_Item = PistolItem; g.barimg = bar; g.reroadbar = reload;
-            g.clip1 = new AudioClip(); g.clip2 = new AudioClip(); g.clip3 = new AudioClip();
+            Make.Sounds(g);
         });
         Smg = HeldGun("SubmachineGun", out muzzle, out bar, out reload);
         Smg.Add<SubmachineGun>(g =>
         {
             g.NumBullet = 30; g.bullet = Bullet; g.particle = HitParticle; g.muzzle = muzzle; g.Bure = 0.05f; g.cool_Time = 0.1f;
             g.reroad_Time = 2f; g.bulletSpeed = 40; g.handow = 0.5f; g.SubmachineGun_Item = SmgItem; g.barimg = bar; g.reroadbar = reload;
-            g.clip1 = new AudioClip(); g.clip2 = new AudioClip(); g.clip3 = new AudioClip();
+            Make.Sounds(g);
         });
         Shotgun = HeldGun("ShotGun", out muzzle, out bar, out reload);
         Shotgun.Add<ShotGun>(g =>
         {
             g.bullet = Pellet; g.particle = HitParticle; g.muzzle = muzzle; g.cool_Time = 0.5f; g.reroad_Time = 2f; g.bulletSpeed = 40;
             g.handow = 2; g.Bure = 0.2f; g.Pistol_Item = ShotgunItem; g.barimg = bar; g.reroadbar = reload;
-            g.clip1 = new AudioClip(); g.clip2 = new AudioClip(); g.clip3 = new AudioClip();
+            Make.Sounds(g);
         });
         Grapple = HeldGun("GrapplingGun", out muzzle, out bar, out reload);
         Grapple.Add<LineRenderer>();
         Grapple.Add<GrapplingGun>(g =>
         {
             g.grappling_hook = Hook; g.GrapplingGun_Item = GrappleItem; g.particle = HitParticle; g.muzzle = muzzle;
-            g.bulletSpeed = 40; g.handow = 1; g.hikiyosepower = 1; g.roapdistance = 20; g.clip1 = new AudioClip();
+            g.bulletSpeed = 40; g.handow = 1; g.hikiyosepower = 1; g.roapdistance = 20;
+            Make.Sounds(g);
         });
     }
 
