@@ -17,12 +17,11 @@ public class TimeCounter : MonoBehaviour
     {
         if (clearText != null)
         {
-            // Despite the names, this prints hours, minutes and seconds, e.g. 3725 s gives
-            // "01:02:05".
-            int minute = Mathf.FloorToInt(clearTimer / 3600F);
-            int seconds = Mathf.FloorToInt(clearTimer/ 60F) % 60;
-            int countTime = Mathf.FloorToInt(clearTimer % 60F);
-            string ClearT = string.Format("{0:00}:{1:00}:{2:00}", minute, seconds, countTime);
+            // Prints hours, minutes and seconds, e.g. 3725 s gives "01:02:05".
+            int hours = Mathf.FloorToInt(clearTimer / 3600F);
+            int minutes = Mathf.FloorToInt(clearTimer/ 60F) % 60;
+            int seconds = Mathf.FloorToInt(clearTimer % 60F);
+            string ClearT = string.Format("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
             clearText.text = "";
             clearText_death.text = deathCount.ToString();
             // Text is cleared first so the tween scrambles digits into the final time over 2
@@ -42,10 +41,10 @@ public class TimeCounter : MonoBehaviour
             {
                 clearTimer += Time.deltaTime;
             }
-            int minute = Mathf.FloorToInt(clearTimer / 3600F);
-            int seconds = Mathf.FloorToInt(clearTimer / 60F) % 60;
-            int countTime = Mathf.FloorToInt(clearTimer % 60F);
-            string countT = string.Format("{0:00}:{1:00}:{2:00}", minute, seconds, countTime);
+            int hours = Mathf.FloorToInt(clearTimer / 3600F);
+            int minutes = Mathf.FloorToInt(clearTimer / 60F) % 60;
+            int seconds = Mathf.FloorToInt(clearTimer % 60F);
+            string countT = string.Format("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
             if (playText != null)
             {
                 playText.text = countT;
