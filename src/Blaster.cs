@@ -9,7 +9,7 @@ using UnityEngine;
 public class Blaster : MonoBehaviour
 {
     private int bulletNum = 15;
-    private int three = 4;
+    private int burstLeft = 4;
     private bool onBlast;
     public GameObject bullet;
     public Transform muzzle;
@@ -26,7 +26,7 @@ public class Blaster : MonoBehaviour
     {
         if (onBlast)
         {
-            if (three > 0)
+            if (burstLeft > 0)
             {
                 if (timer > 0)
                 {
@@ -37,15 +37,15 @@ public class Blaster : MonoBehaviour
                     Shot();
                     // The 12-shot magazine is a multiple of the 4-shot burst, so the run ends
                     // after exactly three bursts.
-                    three--;
+                    burstLeft--;
                     bulletNum--;
                     timer = 0.05f;
                 }
 
-                if (three <= 0)
+                if (burstLeft <= 0)
                 {
-                    // ReturnBullet sets three to 4 after 0.5 s, which starts the next burst; the
-                    // arm aims slower (3) during a burst and faster (4.5) between bursts.
+                    // ReturnBullet sets burstLeft to 4 after 0.5 s, which starts the next burst;
+                    // the arm aims slower (3) during a burst and faster (4.5) between bursts.
                     StartCoroutine("ReturnBullet");
                     combatarm.speed = 4.5f;
                 }
@@ -77,9 +77,9 @@ public class Blaster : MonoBehaviour
     }
     IEnumerator ReturnBullet()
     {
-        three = 0;
+        burstLeft = 0;
         yield return new WaitForSeconds(0.5f);
-        three = 4;
+        burstLeft = 4;
     }
     private void Return()
     {
@@ -89,7 +89,7 @@ public class Blaster : MonoBehaviour
     {
         timer = 0.5f;
         bulletNum = 12;
-        three = 4;
+        burstLeft = 4;
         onBlast = true;
     }
 }
