@@ -67,7 +67,7 @@ public class Pistol : MonoBehaviour
                 // Bullet direction is the gun's z angle as a unit vector, e.g. 90 degrees gives
                 // (0, 1).
                 float angle = transform.eulerAngles.z * Mathf.Deg2Rad;
-                Vector3 angle2 = new Vector3
+                Vector3 direction = new Vector3
                     (Mathf.Cos(angle),
                     Mathf.Sin(angle),
                     0
@@ -78,11 +78,11 @@ public class Pistol : MonoBehaviour
                     muzzle.position,
                     transform.rotation);
 
-                bu.GetComponent<Rigidbody2D>().velocity = angle2 * bulletSpeed;
+                bu.GetComponent<Rigidbody2D>().velocity = direction * bulletSpeed;
                 audiosource.PlayOneShot(clip1);
                 Instantiate(particle, muzzle.position, muzzle.rotation);
                 // Recoil is an impulse opposite to the shot on the hand body, scaled by handow.
-                hand.GetComponent<Rigidbody2D>().AddForce(-angle2*handow, ForceMode2D.Impulse);
+                hand.GetComponent<Rigidbody2D>().AddForce(-direction*handow, ForceMode2D.Impulse);
                 StartCoroutine("ReturnBullet");
                 NumBullet--;
 

@@ -131,15 +131,15 @@ public class ShotGun : MonoBehaviour
             transform.rotation);
 
         float angle = transform.eulerAngles.z * Mathf.Deg2Rad;
-        Vector3 angle2 = new Vector3
+        Vector3 direction = new Vector3
             (Mathf.Cos(angle) + UnityEngine.Random.Range(-Bure, Bure),
             Mathf.Sin(angle) + UnityEngine.Random.Range(-Bure, Bure),
             0
             ).normalized;
 
 
-        bu.GetComponent<Rigidbody2D>().velocity = angle2 * bulletSpeed;
-        hand.GetComponent<Rigidbody2D>().AddForce(-angle2*handow, ForceMode2D.Impulse);
+        bu.GetComponent<Rigidbody2D>().velocity = direction * bulletSpeed;
+        hand.GetComponent<Rigidbody2D>().AddForce(-direction*handow, ForceMode2D.Impulse);
     }
 
     IEnumerator ReturnBullet()

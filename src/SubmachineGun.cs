@@ -83,16 +83,16 @@ public class SubmachineGun : MonoBehaviour
 
                 float angle = transform.eulerAngles.z * Mathf.Deg2Rad;
                 // The same jitter as ShotGun, applied to every round.
-                Vector3 angle2 = new Vector3
+                Vector3 direction = new Vector3
                     (Mathf.Cos(angle) + Random.Range(-Bure, Bure),
                     Mathf.Sin(angle) + Random.Range(-Bure, Bure),
                     0
                     ).normalized;
 
 
-                bu.GetComponent<Rigidbody2D>().velocity = angle2 * bulletSpeed;
+                bu.GetComponent<Rigidbody2D>().velocity = direction * bulletSpeed;
                 // Recoil is applied to the hand on every round fired.
-                hand.GetComponent<Rigidbody2D>().AddForce(-angle2*handow, ForceMode2D.Impulse);
+                hand.GetComponent<Rigidbody2D>().AddForce(-direction*handow, ForceMode2D.Impulse);
                 StartCoroutine("ReturnBullet");
                 NumBullet--; 
             }

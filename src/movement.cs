@@ -249,8 +249,8 @@ if (isOnground && Input.GetButtonDown("Jump"))
         Vector2 direction = Vector2.right;
 
         // Wall checks reach a fixed 4 units, independent of 'distance'.
-        RaycastHit2D hitground = Physics2D.Raycast(position, direction, 4, wall);
-        if (hitground.collider != null)
+        RaycastHit2D hitwall = Physics2D.Raycast(position, direction, 4, wall);
+        if (hitwall.collider != null)
         {
             return true;
 
@@ -264,8 +264,8 @@ if (isOnground && Input.GetButtonDown("Jump"))
         Vector2 position =Walljumper.position;
         Vector2 direction = Vector2.left;
 
-        RaycastHit2D hitground = Physics2D.Raycast(position, direction, 4, wall);
-        if (hitground.collider != null)
+        RaycastHit2D hitwall = Physics2D.Raycast(position, direction, 4, wall);
+        if (hitwall.collider != null)
         {
             return true;
 
