@@ -68,14 +68,14 @@ public class movement : MonoBehaviour
                 {
                     // Time.timeScale is set to 0.3 and is not restored in this class.
                     Time.timeScale = 0.3f;
-                    float tmp = 0;
+                    float sideforce = 0;
                     // Dash direction reads the A and D keys directly, so a gamepad slide dashes
                     // straight down.
                     if(Input.GetKey(KeyCode.A))
-                        tmp = -140f;
+                        sideforce = -140f;
                     else if(Input.GetKey(KeyCode.D))
-                        tmp = 140f;
-                    Vector2 dashforce = new Vector2(tmp,-50f);
+                        sideforce = 140f;
+                    Vector2 dashforce = new Vector2(sideforce,-50f);
                     rb.AddForce(dashforce, ForceMode2D.Impulse);
                     // The string overload passes 1f as the cooldown seconds.
                     StartCoroutine("SlideCool", 1f);
@@ -201,13 +201,13 @@ public class movement : MonoBehaviour
 if (isOnground && Input.GetButtonDown("Jump"))
 {
             audio.PlayOneShot(jump);
-            float tmp = 0;
+            float sideforce = 0;
             // The jump drift reads keyboard A and D only.
             if (Input.GetKey(KeyCode.A))
-        tmp = -35f; 
+        sideforce = -35f; 
     else if (Input.GetKey(KeyCode.D))
-        tmp = 35f;
-            Vector2 jumpforce = new Vector2(tmp, Jumpforce);
+        sideforce = 35f;
+            Vector2 jumpforce = new Vector2(sideforce, Jumpforce);
             rb.AddForce(jumpforce, ForceMode2D.Impulse);
            
         }
@@ -308,18 +308,15 @@ if (isOnground && Input.GetButtonDown("Jump"))
     {
         if (Input.GetKey(KeyCode.A))
         {
-            Vector2 vec2 = new Vector2(-45, force);
-            rb.velocity = vec2;
+            rb.velocity = new Vector2(-45, force);
         }
         else if (Input.GetKey(KeyCode.D))
         {
-            Vector2 vec2 = new Vector2(45, force);
-            rb.velocity = vec2;
+            rb.velocity = new Vector2(45, force);
         }
         else
         {
-            Vector2 vec2 = new Vector2(rb.velocity.x, force);
-            rb.velocity = vec2;
+            rb.velocity = new Vector2(rb.velocity.x, force);
         }
     }
 
