@@ -17,7 +17,7 @@ public class GrapplingGun : MonoBehaviour
     Rigidbody2D hookrb;
     LineRenderer line;
     GameObject hook;
-    DistanceJoint2D testjoint;
+    DistanceJoint2D handjoint;
     bool isShoot = true;
     bool muteki = true;
     public float hikiyosepower;
@@ -25,12 +25,12 @@ public class GrapplingGun : MonoBehaviour
     public bool right;
     bool joint;
     public AudioClip clip1;
-    bool tester;
+    bool connected;
     // Start is called before the first frame update
     private void Start()
     {
         hand = transform.parent.gameObject;
-        testjoint = hand.GetComponent<DistanceJoint2D>();
+        handjoint = hand.GetComponent<DistanceJoint2D>();
         rb = hand.GetComponent<Rigidbody2D>();
         if (!right)
         {
@@ -73,8 +73,8 @@ public class GrapplingGun : MonoBehaviour
         }
         else if (Input.GetButtonUp("Fire0"))
         {
-            testjoint.enabled = false;
-            tester = false;
+            handjoint.enabled = false;
+            connected = false;
             isShoot = true;
             Destroy(hook);
             joint = false;
@@ -82,8 +82,8 @@ public class GrapplingGun : MonoBehaviour
         }
         if (Input.GetButtonDown("Poi") && !muteki)
         {
-            testjoint.enabled = false;
-            tester = false;
+            handjoint.enabled = false;
+            connected = false;
             joint = false;
             Destroy(hook);
             var clone = Instantiate(GrapplingGun_Item, transform.position, transform.rotation);
@@ -98,18 +98,18 @@ public class GrapplingGun : MonoBehaviour
             {
 
                 // The joint is attached once per hook, with a single pull impulse toward it.
-                if (!tester)
+                if (!connected)
                 {
-                    testjoint.enabled = true;
-                    testjoint.connectedBody = hookrb;
+                    handjoint.enabled = true;
+                    handjoint.connectedBody = hookrb;
                     Vector2 diff0 = Vector2.Scale((hook.transform.position - transform.position), new Vector2(1, 1)).normalized;
                     rb.AddForce(diff0 * 100, ForceMode2D.Impulse);
-                    tester = true;
+                    connected = true;
                 }
                 // Reels in the rope by 10 units per second down to a minimum length of 1.
-                if (testjoint.distance > 1)
+                if (handjoint.distance > 1)
                 {
-                    testjoint.distance -= 10 * Time.deltaTime;
+                    handjoint.distance -= 10 * Time.deltaTime;
                 }
                 line.enabled = true;
                 line.SetPosition(0, muzzle.transform.position);
@@ -130,8 +130,8 @@ public class GrapplingGun : MonoBehaviour
             if(!joint)
             if (Vector2.Distance(transform.position, hook.transform.position) > roapdistance)
             {
-                testjoint.enabled = false;
-                tester = false;
+                handjoint.enabled = false;
+                connected = false;
                 isShoot = true;
                 Destroy(hook);
                 joint = false;
@@ -153,8 +153,8 @@ public class GrapplingGun : MonoBehaviour
     /// </summary>
     public void POI()
     {
-        testjoint.enabled = false;
-        tester = false;
+        handjoint.enabled = false;
+        connected = false;
         joint = false;
         var clone = Instantiate(GrapplingGun_Item, transform.position, transform.rotation);
         clone.GetComponent<Rigidbody2D>().velocity = rb.velocity;
