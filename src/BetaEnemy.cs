@@ -164,7 +164,7 @@ public class BetaEnemy : MonoBehaviour
         Vector2 direction = Vector2.down;
         // Ray length 5.5 is much longer than the 0.4 overlap radius used for groundcheck, so
         // "airborne" is shown only well above the ground.
-        RaycastHit2D hit = Physics2D.Raycast(origin, direction, 2.2f + 3.3f, ground);
+        RaycastHit2D hit = Physics2D.Raycast(origin, direction, 5.5f, ground);
 
         if (hit.collider != null)
         {
