@@ -113,7 +113,7 @@ public class PlayScene
             m.body = Torso.transform; m.Head = Head; m.rb = torsoRb; m.anim = PlayerAnim;
             m.distance = 1.5f; m.positionradius = 0.4f; m.ground = 1 << Make.Ground; m.wall = 1 << Make.Wall;
             m.playerpos = Legs[0].transform; m.playerpos2 = Legs[1].transform; m.Walljumper = Torso.transform;
-            m.jump = new AudioClip(); m.walk = new AudioClip();
+            Make.Sounds(m);
         });
         // Added after movement so that its DIE (and the "Died" state) comes after movement's Update.
         PlayerHP = Player.Add<HPmanager>(h => { h.HP = 10; h.audiosource = audio; h.postanim = PostAnim; });
